@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class F16EffectsController : EffectsController {
+	
+	void Update () {
+	}
+}
