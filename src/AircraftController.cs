@@ -51,6 +51,7 @@ public abstract class AircraftController : Entity {
 		SetActiveFocusPoint (0);
 	
 		AircraftUI.SetAircraftCore(aircraft);
+		SystemEffects.SetAircraftCore(aircraft);
 		AircraftUI.SetAircraftController (this);
 		GameObject ui = (GameObject)Instantiate (uiPrefab);
 		EntitySystem[] aircraftSystems = ui.GetComponentsInChildren<EntitySystem> ();
