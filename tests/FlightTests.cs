@@ -39,14 +39,14 @@ public class FlightTests {
 
 		c = Game.Fly("f16");
 		TurbineEngine jet = (TurbineEngine)c.aircraft.propulsion.GetEngine(0);
+		float fuel = c.aircraft.propulsion.TotalFuelLbs;
 		Game.Send(c, "StartEngine", true);
 		Host.Run(8);
 		Assert.True(jet.N1 > 50, "n1 " + jet.N1);
-		float fuel = c.aircraft.propulsion.TotalFuelLbs;
+		Assert.True(c.aircraft.propulsion.TotalFuelLbs < fuel);
 		Game.Send(c, "StopEngine");
 		Host.Run(8);
 		Assert.True(jet.N1 < 20, "n1 " + jet.N1);
-		Assert.True(c.aircraft.propulsion.TotalFuelLbs < fuel);
 	}
 
 	[Fact]
@@ -67,6 +67,12 @@ public class FlightTests {
 		Assert.True(fcs.CanopyPosNorm);
 		c.SetBrakes(false);
 		Assert.Equal(0, c.aircraft.gear.RightBrakeCmdNorm);
+		c.SetGearPos(0.5f);
+		Assert.Equal(0.5f, c.aircraft.gear.GearCmdNorm);
+		c.GearUpPos(true);
+		Assert.Equal(0, c.aircraft.gear.GearCmdNorm);
+		c.GearUpPos(false);
+		Assert.Equal(1, c.aircraft.gear.GearCmdNorm);
 	}
 
 	[Fact]
@@ -106,11 +112,13 @@ public class FlightTests {
 	}
 
 	[Fact]
-	public void RetractingTheGearOnTheGroundCrashesTheAircraft() {
+	public void DescentIntoTheGroundWithTheGearUpRunsTheCrashSequence() {
 		AircraftController c = Game.Fly("c172");
+		Game.TakeOff(c, 30);
 		AudioSource.playedClips.Clear();
 		c.GearUp();
-		Host.Run(8);
+		Host.SetAxis("Vertical", 1);
+		Host.Run(30);
 		AircraftCore core = c.aircraft;
 		Assert.True(core.crashDetect.Crashed);
 		Assert.True(core.SimulationHold);

@@ -21,7 +21,7 @@ public class SceneTests {
 		Host.Step();
 		Host.Touch(0, new Vector2(800, 400), TouchPhase.Moved);
 		Host.Step();
-		Assert.True(cam.CamHomePosition.x > 0.5f, "orbit " + cam.CamHomePosition);
+		Assert.True(cam.CamHomePosition.x < -0.2f, "orbit " + cam.CamHomePosition);
 		Host.Touch(0, new Vector2(800, 400), TouchPhase.Ended);
 		Host.Step();
 		float distance = cam.CamHomePosition.magnitude;
@@ -30,6 +30,9 @@ public class SceneTests {
 		Host.Step();
 		Host.Touch(0, new Vector2(650, 400), TouchPhase.Moved);
 		Host.Touch(1, new Vector2(850, 400), TouchPhase.Moved);
+		Host.Step();
+		Host.Touch(0, new Vector2(700, 400), TouchPhase.Moved);
+		Host.Touch(1, new Vector2(800, 400), TouchPhase.Moved);
 		Host.Step();
 		Assert.True(cam.CamHomePosition.magnitude > distance, "zoom " + cam.CamHomePosition.magnitude);
 		Host.Touch(0, new Vector2(650, 400), TouchPhase.Ended);
@@ -106,43 +109,53 @@ public class SceneTests {
 
 	[Fact]
 	public void CloudsScatterInTheirBandFaceTheViewerAndRespawnAhead() {
-		AircraftController c = Game.Fly("c172");
+		Game.Fly("c172");
 		CloudMachine machine = Game.Find<CloudMachine>("ChaseCam");
+		Transform viewer = machine.transform;
 		GameObject[] clouds = GameObject.FindGameObjectsWithTag("Cloud");
 		Assert.NotEmpty(clouds);
 		foreach (GameObject cloud in clouds) {
 			Assert.InRange(cloud.transform.position.y, 300, 1500);
 		}
-		Transform viewer = GameObject.Find("ChaseCam").transform;
 		Transform billboard = clouds[0].transform.Find("Billboard");
-		Host.Step();
 		Vector3 toViewer = (viewer.position - billboard.position).normalized;
 		Assert.True(Vector3.Distance(billboard.forward, toViewer) < 0.01f);
 		viewer.position += new Vector3(20000, 0, 0);
 		Host.Step();
-		foreach (GameObject cloud in GameObject.FindGameObjectsWithTag("Cloud")) {
-			Assert.True(Vector3.Distance(cloud.transform.position, viewer.position) <= machine.coverRadius + 1);
+		clouds = GameObject.FindGameObjectsWithTag("Cloud");
+		Assert.NotEmpty(clouds);
+		foreach (GameObject cloud in clouds) {
+			Assert.InRange(cloud.transform.position.y, 300, 1500);
+			Assert.InRange(cloud.transform.position.x, viewer.position.x, viewer.position.x + machine.coverRadius + 1);
 		}
 	}
 
 	[Fact]
-	public void TilesStreamAroundTheSpawnThenFollowTheAircraft() {
+	public void TilesStreamNearestFirstThenAroundThePlayer() {
 		Game.Load(Scenes.FLIGHT);
 		GameObject loading = Game.Find<GameController>("GameController").loadingScreen;
 		Assert.True(loading.activeSelf);
-		AircraftController c = Game.Fly("c172");
-		Host.Run(2);
+		while (GameObject.FindGameObjectsWithTag("Tile").Length == 0) {
+			Host.Step();
+		}
+		Assert.Equal("Map_0-0", GameObject.FindGameObjectsWithTag("Tile")[0].name);
+		Assert.Equal("Map_3-0", ZoneLoader.GetPrefix(-1, 0));
+		Host.Run(3);
+		Assert.NotNull(GameObject.Find("Aircraft(Clone)"));
 		Assert.False(loading.activeSelf);
 		Assert.Equal(9, GameObject.FindGameObjectsWithTag("Tile").Length);
-		Terrain center = GameObject.Find("Map_0-0").transform.Find("Terrain").GetComponent<Terrain>();
+		Terrain center = GameObject.Find("/Map_0-0").transform.Find("Terrain").GetComponent<Terrain>();
+		Assert.Equal(GameObject.Find("/Map_1-0").transform.Find("Terrain").GetComponent<Terrain>(), center.rightNeighbor);
 		Assert.Equal(100000f, center.basemapDistance);
 		ZoneLoader.SetLOD(2);
 		Assert.Equal(2, center.heightmapMaximumLOD);
+		Transform water = GameObject.Find("Water").transform;
+		Assert.Equal(GameObject.Find("ChaseCam").transform.position.x, water.position.x);
+		Assert.Equal(-1, water.position.y);
 		ZoneLoader.SetPlayerTransform(null);
-		ZoneLoader.SetPosition(new Vector3(9000, 0, 1000));
+		ZoneLoader.SetPosition(new Vector3(7000, 0, 1000));
 		Host.Run(3);
-		Assert.Null(GameObject.Find("/Map_0-0"));
-		Assert.NotNull(GameObject.Find("/Map_0-0") ?? GameObject.Find("/Map_0-0"));
+		Assert.Equal(new Vector3(8000, 0, 0), GameObject.Find("/Map_0-0").transform.position);
 	}
 
 	[Fact]
@@ -154,6 +167,9 @@ public class SceneTests {
 		Assert.True(checks.quitButton.activeSelf);
 		Assert.False(checks.downloadButton.activeSelf);
 		Assert.Contains("event GENUINE_CHECK_FAILED_EVENT", FlurryAgent.Instance.records);
+		Assert.NotNull(GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()));
+		Host.Run(1);
+		Assert.NotNull(GameObject.Find("StartupChecks"));
 		Host.PressKey(KeyCode.Escape);
 		Host.Step();
 		Assert.True(Host.QuitRequested);

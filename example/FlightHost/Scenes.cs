@@ -203,7 +203,7 @@ public static class Scenes {
 		CloudMachine clouds = cam.AddComponent<CloudMachine>();
 		clouds.cloudPrefab = cloud;
 		clouds.target = cam.transform;
-		clouds.numClouds = 20;
+		clouds.numClouds = 60;
 		clouds.cloudTypeName = CloudType.CloudTypeName.CUMULUS;
 
 		GameObject stickView = new GameObject("StickView");

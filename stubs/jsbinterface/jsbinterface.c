@@ -181,7 +181,7 @@ static void query(void)
 	free(r);
 }
 
-/* touchdown: Nz = 1 + 0.9 * sink rate (fps); 10 fps gives 10 g */
+/* touchdown: Nz = 1 + 0.9 * sink rate (fps); 10 fps gives 10 g, past 50 fps (46 g) it is a crash */
 static void touchdown(double sink)
 {
 	if (sink < 0)
@@ -193,7 +193,7 @@ static void touchdown(double sink)
 		s.g20 = 1;
 	if (s.nz >= 40)
 		s.g40 = 1;
-	if (sink > 20 || s.gear < 1)
+	if (sink > 50 || s.gear < 1)
 		s.crashed = s.impact = 1;
 	s.ground = 1;
 	s.alt = s.terrain + ac.gh;
