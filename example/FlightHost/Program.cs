@@ -2,6 +2,7 @@
 // level and runs the player loop on commands read from standard input.
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -63,7 +64,7 @@ public static class Program {
 		case "send":
 			GameObject target = GameObject.Find(w[1]) ?? GameObject.Find(w[1] + "(Clone)");
 			if (target == null) throw new ArgumentException("no object " + w[1]);
-			if (w.Length > 3) target.SendMessage(w[2], Argument(w[3]));
+			if (w.Length > 3) target.SendMessage(w[2], Argument(target, w[2], w[3]));
 			else target.SendMessage(w[2]);
 			break;
 		case "level":
@@ -75,12 +76,18 @@ public static class Program {
 		}
 	}
 
-	static object Argument(string s) {
-		bool b;
-		if (bool.TryParse(s, out b)) return b;
-		float f;
-		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
-		return s;
+	/// <summary>
+	/// The text as the type the receiving method takes, as a UI control's own value would be.
+	/// </summary>
+	static object Argument(GameObject target, string method, string text) {
+		foreach (Component c in target.GetComponents<Component>()) {
+			foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (m.Name == method && m.GetParameters().Length == 1) {
+					return Convert.ChangeType(text, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
+				}
+			}
+		}
+		return text;
 	}
 
 	static T Get<T>(string name) where T : Component {
@@ -110,9 +117,9 @@ public static class Program {
 			CrashDetect c = core.crashDetect;
 			s.AppendFormat("stall {0} impact {1} over10g {2} over20g {3} over40g {4} gearbreak {5} crashed {6} hold {7}\n", c.StallWarning, c.Impact, c.Over10G, c.Over20G, c.Over40G, c.GearBreak, c.Crashed, core.SimulationHold);
 		}
-		GameObject cam = GameObject.Find("ChaseCam");
-		if (cam != null) {
-			s.AppendFormat("camera {0} looking {1}\n", cam.transform.position, cam.transform.rotation.eulerAngles);
+		foreach (string name in new string[] { "ChaseCam", "MenuCamera" }) {
+			GameObject cam = GameObject.Find(name);
+			if (cam != null) s.AppendFormat("{0} {1} looking {2}\n", name, cam.transform.position, cam.transform.rotation.eulerAngles);
 		}
 		GameObject ui = GameObject.Find("CockpitUI(Clone)");
 		if (ui != null) {
