@@ -8,7 +8,6 @@ using System.Text;
 
 namespace UnityEngine {
 	public sealed class AsyncOperation {
-		public bool isDone { get { return true; } }
 	}
 
 	public sealed class WWW : IDisposable {
@@ -46,9 +45,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool isDone { get { return true; } }
 		public string error { get; private set; }
-		public byte[] bytes { get; private set; }
+		byte[] bytes;
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
 
 		/// <summary>
