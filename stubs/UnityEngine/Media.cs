@@ -25,7 +25,7 @@ namespace UnityEngine {
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
-			playedClips.Add(clip);
+			PlayClipAtPoint(clip, position, 1f);
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
