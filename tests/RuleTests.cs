@@ -47,31 +47,43 @@ public class RuleTests {
 	}
 
 	/// <summary>
-	/// Drops the aircraft from just above its wheels at the given sink rate and returns the
-	/// sounds the crash check played.
+	/// Drops the aircraft from just above its wheels at the given sink rate and steps until the
+	/// touchdown's impact shows.
 	/// </summary>
-	static string Drop(AircraftController c, float sinkFps) {
+	static void Drop(AircraftController c, float sinkFps) {
 		AudioSource.playedClips.Clear();
 		JSB.SetProperty("ic/h-sl-ft", 6.7);
 		JSB.SetProperty("ic/u-fps", 1);
 		JSB.SetProperty("ic/w-fps", sinkFps);
 		JSB.Initialize(2);
-		Host.Run(1);
-		return string.Join(",", AudioSource.playedClips.ConvertAll(clip => clip.name).ToArray());
+		for (int i = 0; i < 50 && !c.aircraft.crashDetect.Impact; i++) {
+			Host.Step();
+		}
+	}
+
+	static string ImpactSounds() {
+		return string.Join(",", AudioSource.playedClips.FindAll(clip => clip.name.EndsWith("-impact"))
+			.ConvertAll(clip => clip.name).ToArray());
 	}
 
 	[Fact]
-	public void OnlyTheHighestGBandActs() {
+	public void EachTouchdownActsOnceInItsHighestGBand() {
 		AircraftController c = Game.Fly("c172");
 		Assert.False(c.aircraft.crashDetect.Impact);
-		Assert.Contains("low-impact", Drop(c, 12));
-		Assert.True(c.aircraft.crashDetect.Impact);
-		string high = Drop(c, 25);
-		Assert.Contains("high-impact", high);
-		Assert.DoesNotContain("low-impact", high);
+		Drop(c, 12);
 		Assert.True(c.aircraft.crashDetect.GearBreak);
-		Assert.DoesNotContain("impact", Drop(c, 46));
+		Host.Run(1);
+		Assert.Equal("low-impact", ImpactSounds());
+		Assert.False(c.aircraft.crashDetect.Impact);
+		Assert.False(c.aircraft.crashDetect.GearBreak);
+		Drop(c, 25);
+		Host.Run(1);
+		Assert.Equal("high-impact", ImpactSounds());
+		Drop(c, 46);
 		Assert.True(c.aircraft.crashDetect.Over40G);
+		Host.Run(1);
+		Assert.Equal("", ImpactSounds());
+		Assert.False(c.aircraft.crashDetect.Over40G);
 		Assert.False(c.aircraft.crashDetect.Crashed);
 	}
 

@@ -129,7 +129,7 @@ static struct {
 	double thr[MAXE], mix[MAXE], adv[MAXE], fth[MAXE];
 	double fuel[MAXT];
 	double ail, elev, rud, flap, sbrk, spl, gear, hook, canopy;
-	int impact, g10, g20, g40, gbreak;
+	int impact, g10, g20, g40, gbreak;	/* events of the runLoop call with the touchdown */
 } s;
 
 static double clampd(double x, double lo, double hi)
@@ -181,7 +181,8 @@ static void query(void)
 	free(r);
 }
 
-/* touchdown: Nz = 1 + 0.9 * sink rate (fps); 10 fps gives 10 g, past 50 fps (46 g) it is a crash */
+/* touchdown: Nz = 1 + 0.9 * sink rate (fps); 10 fps gives 10 g, past 50 fps (46 g) it is a crash.
+ * impact, the g bands and gear break hold for this runLoop call only; crashed stays until a reset */
 static void touchdown(double sink)
 {
 	if (sink < 0)
@@ -623,6 +624,7 @@ void runLoop(float dt)
 	if (dt > 10)
 		dt = 10;
 	n = (int)ceil(dt / SUBSTEP - 1e-9);
+	s.impact = s.g10 = s.g20 = s.g40 = s.gbreak = 0;
 	for (i = 0; i < n; i++) {
 		step(dt / n);
 		if (fabs(s.nz) > fabs(peak))
