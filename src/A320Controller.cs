@@ -36,6 +36,9 @@ public class A320Controller : AircraftController {
         propulsion.CutoffCmd = true;
         yield return new WaitForSeconds (1.0f);
         propulsion.StarterCmd = false;
+        if (effects != null) {
+            effects.GetEngineEffects ().StopEngines ();
+        }
     }
 
     private void SetThrottle(float throttle) {

@@ -32,6 +32,9 @@ public sealed class C130Controller : AircraftController {
         propulsion.CutoffCmd = true;
         yield return new WaitForSeconds (1.0f);
         propulsion.StarterCmd = false;
+        if (effects != null) {
+            effects.GetEngineEffects ().StopEngines ();
+        }
     }
 
     /// <summary>

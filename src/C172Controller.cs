@@ -29,6 +29,9 @@ public sealed class C172Controller : AircraftController {
             propulsion.GetEngine(0).MixtureCmdNorm = 0f;
             yield return new WaitForSeconds (0.5f);
             propulsion.StarterCmd = false;
+            if (effects != null) {
+                effects.GetEngineEffects ().StopEngines ();
+            }
         }
     }
 

@@ -40,6 +40,9 @@ public class C310Controller : AircraftController {
             propulsion.GetEngine(1).MixtureCmdNorm = 0f;
             yield return new WaitForSeconds (0.5f);
             propulsion.StarterCmd = false;
+            if (effects != null) {
+                effects.GetEngineEffects ().StopEngines ();
+            }
         }
     }
 

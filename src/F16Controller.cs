@@ -36,6 +36,9 @@ public class F16Controller : AircraftController {
 		
 		yield return new WaitForSeconds(1.0f);
 		propulsion.StarterCmd = false;
+		if(effects != null) {
+			effects.GetEngineEffects().StopEngines();
+		}
 	}
 	
 	void SetThrottle(float throttle) {

@@ -105,6 +105,10 @@ public class SceneTests {
 		Assert.True(flame.particleSystem.isPlaying);
 		Assert.True(flame.particleSystem.startLifetime > 0.5f);
 		Assert.NotEqual(flame.engineOffColor, flame.engineGlow.renderer.material.GetColor("_Color"));
+		Game.Send(c, "StopEngine");
+		Host.Run(2);
+		Assert.False(flame.particleSystem.isPlaying);
+		Assert.False(c.GetComponent<EffectsController>().GetEngineEffects().engineSounds[0].GetComponent<AudioSource>().isPlaying);
 	}
 
 	[Fact]
