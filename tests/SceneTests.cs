@@ -11,6 +11,8 @@ public class SceneTests {
 		AircraftController c = Game.Fly("c172");
 		ChaseCam cam = Game.Find<ChaseCam>("ChaseCam");
 		Assert.Equal(c.focusPoints[0], cam.focusPoint);
+		Host.Run(1);
+		Assert.True(Vector3.Distance(cam.transform.rotation * Vector3.forward, c.transform.rotation * Vector3.forward) < 0.02f, "cockpit view looks ahead");
 		c.NextView();
 		Assert.Equal(c.focusPoints[1], cam.focusPoint);
 		Host.Run(2);

@@ -303,8 +303,11 @@ public static class Scenes {
 		AircraftController controller = (AircraftController)go.AddComponent(spec.controller);
 		controller.aircraftName = spec.name;
 		controller.uiPrefab = ui;
+		// ChaseCam looks at its focus point, so the cockpit's stands ahead and the camera sits back in the cockpit.
+		FocusPoint cockpit = FocusPoint(go, "CockpitView", new Vector3(0, 0, -9), false);
+		cockpit.transform.localPosition = new Vector3(0, 1, 10);
 		controller.focusPoints = new FocusPoint[] {
-			FocusPoint(go, "CockpitView", new Vector3(0, 1, 1), false),
+			cockpit,
 			FocusPoint(go, "ChaseView", new Vector3(0, 4, -15), true),
 			FocusPoint(go, "FarView", new Vector3(0, 10, -40), true),
 		};
