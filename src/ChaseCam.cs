@@ -100,9 +100,9 @@ public class ChaseCam : Entity {
             RaycastHit hit;
             Vector3 worldPos;
             if(focusPoint.localSpace) {
-                // Local offsets are converted through the camera's own transform for the terrain
+                // Local offsets are converted through the focus point's transform for the terrain
                 // test.
-                worldPos = transform.TransformPoint (value);
+                worldPos = focusPoint.transform.TransformPoint (value);
             }
             else {
                 worldPos = value;
@@ -112,7 +112,7 @@ public class ChaseCam : Entity {
                 camHomePosition = value;
             }
             else if(focusPoint.localSpace) {
-                camHomePosition = transform.InverseTransformPoint(hit.point) + new Vector3(0, terrainClearance, 0);
+                camHomePosition = focusPoint.transform.InverseTransformPoint(hit.point) + new Vector3(0, terrainClearance, 0);
             }
             else {
                 camHomePosition = hit.point + new Vector3(0, terrainClearance, 0);

@@ -52,7 +52,8 @@ public class CloudMachine : MonoBehaviour
     {
         if (cloudData == null)
         {
-            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer)
+            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer
+                || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.LinuxPlayer)
             {
                 cloudData = CloudTypeDescriptor.Load(Application.dataPath + "/StreamingAssets" + clouddataPath);
             }

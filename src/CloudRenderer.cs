@@ -70,7 +70,7 @@ public class CloudRenderer : MonoBehaviour
         int spriteX = index % spriteMapSize;
         int spriteY = index / spriteMapSize;
 
-        Mesh m = new Mesh();
+        Mesh m;
         m = new Mesh();
         m.name = "Billboard plane";
         m.vertices = new Vector3[] { new Vector3(-size, -size, 0.01f), new Vector3(size, -size, 0.01f), new Vector3(size, size, 0.01f), new Vector3(-size, size, 0.01f) };
@@ -95,9 +95,11 @@ public class CloudRenderer : MonoBehaviour
     }
     void OnDestroy()
     {
-        // Billboards are children of this object and are destroyed along with it.
-        foreach (GameObject gO in billboards)
-            DestroyImmediate(gO);
+        // Billboards are children of this object and are destroyed along with it. A cloud never
+        // rendered has none.
+        if (billboards != null)
+            foreach (GameObject gO in billboards)
+                DestroyImmediate(gO);
     }
 
     void OnDrawGizmos()

@@ -24,9 +24,9 @@ public class EngineRotor : SystemEffects {
 
     private void Update () {
         if (rotor != null && blurredRotor != null) {
-            // The degrees are RPM times 60 times deltaTime. At 2400 RPM and 0.02 s that gives
-            // 2880.
-            float degToRotate = engine.PropellerRPM * 60 * Time.deltaTime;
+            // The degrees are RPM times 6 (360 degrees a turn, 60 s a minute) times deltaTime. At
+            // 2400 RPM and 0.02 s that gives 288.
+            float degToRotate = engine.PropellerRPM * 6 * Time.deltaTime;
             if (degToRotate < 50) {
                 ShowPropeller ();
             }

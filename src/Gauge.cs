@@ -16,14 +16,13 @@ public abstract class Gauge : AircraftUI
     private void Start()
     {
         initialRotation = needle.localRotation;
-        // Degrees per input unit. rangeMinimum is not subtracted from the input, so the needle's
-        // zero sits at input 0.
+        // Degrees per input unit. The needle's zero sits at rangeMinimum.
         mFactor = maxAngle / ( rangeMaximum - rangeMinimum );
     }
 
     public void SetPosition(float n)
     {
-        float angle = n * mFactor;
+        float angle = (n - rangeMinimum) * mFactor;
 
         if (clockwise)
         {

@@ -91,13 +91,13 @@ public class Joystick : MonoBehaviour
 		}
 
 		// If we need to enumerate Joysticks ... do so here.
-		if (!enumeratedJoysticks)
+		if (!enumeratedJoysticks || !joysticks.Contains(this))
 		{
 			try
 			{
-				// The first Joystick to wake builds this static list once. Only objects tagged at
-				// that moment are included, and only they get released when another joystick
-				// latches a finger.
+				// A Joystick that wakes outside this static list builds it again, so a new scene's
+				// joysticks replace those of the last. Only objects tagged at that moment are
+				// included, and only they get released when another joystick latches a finger.
 				var joyObjects = GameObject.FindGameObjectsWithTag(joysticksTag);
 				joysticks = new List<Joystick>(joyObjects.Length);
 				foreach (var joyObj in joyObjects)

@@ -181,13 +181,16 @@ public class ZoneLoader : MonoBehaviour
 		else
 		{
 			Debug.LogError(levelName + " could not be found after loading level");
+			zone.m_IsLoadable = false;
+			zone.m_ZoneBundle.Unload(true);
+			zone.m_ZoneBundle = null;
 		}
 		
-		// Restitches the new tile and its neighbours. Only indices inside the grid are visited;
-		// neighbours past its edge are null.
-		for (int yi = Mathf.Max(y - 1, 0); yi < Mathf.Min(y + 2, m_ZoneCount); ++yi)
+		// Restitches the new tile and its neighbours, by world cell; a cell with no tile loaded at
+		// it gives a null neighbour.
+		for (int yi = y - 1; yi < y + 2; ++yi)
 		{
-			for (int xi = Mathf.Max(x - 1, 0); xi < Mathf.Min(x + 2, m_ZoneCount); ++xi)
+			for (int xi = x - 1; xi < x + 2; ++xi)
 			{
 				Terrain curTerrain = GetLoadedTerrain(xi, yi);
 				if (curTerrain != null)
@@ -420,14 +423,11 @@ public class ZoneLoader : MonoBehaviour
 	
 	Terrain GetLoadedTerrain(int x, int y)
 	{
-		if (x >= 0 && x < m_ZoneCount &&
-			y >= 0 && y < m_ZoneCount)			
-		{
-			Zone	zone = GetZone(x, y);
-			
-			if (zone.m_Loaded) 
-				return zone.m_Terrain;
-		}
+		Zone	zone = GetZone(x, y);
+		
+		// A slot answers only for the world cell its tile stands at.
+		if (zone.m_Loaded && zone.currentX == x && zone.currentY == y) 
+			return zone.m_Terrain;
 		
 		return null;
 	}
@@ -459,8 +459,9 @@ public class ZoneLoader : MonoBehaviour
 		
 		foreach (Zone zone in loadedZones)
 		{
-			
-			zone.m_Terrain.heightmapMaximumLOD = terrainLOD;
+			// A zone being unloaded, or one without a terrain child, has no terrain.
+			if (zone.m_Terrain)
+				zone.m_Terrain.heightmapMaximumLOD = terrainLOD;
 		}
 	}
 }

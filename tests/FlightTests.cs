@@ -93,6 +93,21 @@ public class FlightTests {
 		Host.Run(2);
 		Assert.True(c.SteerController.GetSteerControls().elevators > 0.5f);
 		Assert.True(c.aircraft.fcs.ElevatorCmdNorm > 0.5f);
+
+		Game.Fly("c172", "joypad");
+		Joystick stick = Game.Find<Joystick>("SteerController");
+		GameObject pad = new GameObject("TouchPad");
+		pad.tag = "joystick";
+		pad.AddComponent<GUITexture>().texture = new Texture2D(64, 64);
+		pad.GetComponent<GUITexture>().pixelInset = new Rect(900, 0, 300, 300);
+		Joystick other = pad.AddComponent<Joystick>();
+		Host.Touch(0, new Vector2(150, 150), TouchPhase.Began);
+		Host.Step();
+		Assert.True(stick.isFingerDown);
+		Host.Touch(0, new Vector2(1050, 150), TouchPhase.Moved);
+		Host.Step();
+		Assert.True(other.isFingerDown);
+		Assert.False(stick.isFingerDown, "a finger drives one stick of the reloaded scene");
 	}
 
 	[Fact]

@@ -120,6 +120,10 @@ public class RuleTests {
 		Assert.Equal(1, cam.CamHomePosition.y, 3);
 		cam.CamHomePosition = new Vector3(1000, 10, 1000);
 		Assert.Equal(10, cam.CamHomePosition.y, 3);
+		cam.focusPoint.localSpace = true;
+		cam.transform.position += new Vector3(0, 300, 0);
+		cam.CamHomePosition = new Vector3(0, -5, -15);
+		Assert.Equal(1, cam.focusPoint.transform.TransformPoint(cam.CamHomePosition).y, 3);
 	}
 
 	[Fact]

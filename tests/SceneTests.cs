@@ -134,6 +134,18 @@ public class SceneTests {
 			Assert.InRange(cloud.transform.position.y, 300, 1500);
 			Assert.InRange(cloud.transform.position.x, viewer.position.x, viewer.position.x + machine.coverRadius + 1);
 		}
+
+		string player = Path.Combine(Path.GetTempPath(), "flighthost-linux-player");
+		Directory.CreateDirectory(Path.Combine(player, "StreamingAssets/data/clouds"));
+		File.Copy(Path.Combine(Application.dataPath, "assets/data/clouds/clouddata.xml"), player + "/StreamingAssets" + CloudMachine.clouddataPath, true);
+		Host.ResetScene();
+		Scenes.Setup("c172", "keyboard");
+		Host.SetPlatform(RuntimePlatform.LinuxPlayer);
+		Host.SetDataPath(player);
+		CloudMachine.cloudData = null;
+		Application.LoadLevel(Scenes.FLIGHT);
+		Host.Run(0.1f);
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Cloud"));
 	}
 
 	[Fact]
@@ -160,6 +172,10 @@ public class SceneTests {
 		Assert.Equal(-1, water.position.y);
 		ZoneLoader.SetPlayerTransform(null);
 		ZoneLoader.SetPosition(new Vector3(7000, 0, 1000));
+		while (GameObject.FindGameObjectsWithTag("Tile").Length == 9) {
+			Host.Step();
+		}
+		ZoneLoader.SetLOD(1);
 		Host.Run(3);
 		Assert.Equal(new Vector3(8000, 0, 0), GameObject.Find("/Map_0-0").transform.position);
 	}
