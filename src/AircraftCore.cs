@@ -66,9 +66,7 @@ public sealed class AircraftCore : MonoBehaviour {
 	}
 
 	private void SetInputs() {
-		System.Collections.IEnumerator enumerator = subSystems.GetEnumerator();
-		while (enumerator.MoveNext()) {
-			SimSystem s = (SimSystem)enumerator.Current;
+		foreach (SimSystem s in subSystems) {
 			// Only input systems push values; output-only systems are skipped here but still read
 			// in GetOutputs.
 			if (s is SimInputSystem) {
@@ -78,9 +76,7 @@ public sealed class AircraftCore : MonoBehaviour {
 	}
 
 	private void GetOutputs() {
-		System.Collections.IEnumerator enumerator = subSystems.GetEnumerator();
-		while (enumerator.MoveNext()) {
-			SimSystem s = (SimSystem)enumerator.Current;
+		foreach (SimSystem s in subSystems) {
 			s.UpdateOutputs();
 		}
 	}

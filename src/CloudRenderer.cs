@@ -70,8 +70,7 @@ public class CloudRenderer : MonoBehaviour
         int spriteX = index % spriteMapSize;
         int spriteY = index / spriteMapSize;
 
-        Mesh m;
-        m = new Mesh();
+        Mesh m = new Mesh();
         m.name = "Billboard plane";
         m.vertices = new Vector3[] { new Vector3(-size, -size, 0.01f), new Vector3(size, -size, 0.01f), new Vector3(size, size, 0.01f), new Vector3(-size, size, 0.01f) };
         // U runs from high to low across the quad, which mirrors the sprite horizontally.

@@ -138,7 +138,6 @@ public abstract class SimSystem {
 	/// Value.
 	/// </param>
 	protected void SetInt(string prop, int val) {
-		double val2 = (double)val;
-		JSB.SetProperty(prop, val2);
+		JSB.SetProperty(prop, val);
 	}
 }
