@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class EngineRotor : SystemEffects {
     public int engineNumber;
-    public AeroSurfaceRotationAxis axis = AeroSurfaceRotationAxis.y;
+    public EngineRotorRotationAxis axis = EngineRotorRotationAxis.y;
     public float multiplier = 1.0f;
     public bool inverse;
     public GameObject rotor;
@@ -41,10 +41,10 @@ public class EngineRotor : SystemEffects {
                 degToRotate = -degToRotate;
             }
             Vector3 rotation;
-            if (axis == AeroSurfaceRotationAxis.x) {
+            if (axis == EngineRotorRotationAxis.x) {
                 rotation = new Vector3 (degToRotate, 0, 0);
             }
-            else if (axis == AeroSurfaceRotationAxis.y) {
+            else if (axis == EngineRotorRotationAxis.y) {
                 rotation = new Vector3 (0, degToRotate, 0);
             }
             else {

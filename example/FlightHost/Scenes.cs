@@ -330,7 +330,7 @@ public static class Scenes {
 			if (spec.engineType == Propulsion.EngineType.PistonEngine) {
 				EngineRotor rotor = engine.AddComponent<EngineRotor>();
 				rotor.engineNumber = i;
-				rotor.axis = AeroSurfaceRotationAxis.z;
+				rotor.axis = EngineRotorRotationAxis.z;
 				rotor.rotor = Child(engine, "Rotor");
 				rotor.blurredRotor = Child(engine, "BlurredRotor");
 			}
