@@ -38,13 +38,10 @@ public class AircraftLocation : SimSystem {
 		public double longitude;
 		public double altitude;
 		
-		/// <summary>
-		/// The arguments are in the order latitude, longitude, altitude.
-		/// </summary>
-		public Geod(double a, double b, double c) {
-			lattitude = a;
-			longitude = b;
-			altitude = c;
+		public Geod(double lat, double lon, double alt) {
+			lattitude = lat;
+			longitude = lon;
+			altitude = alt;
 		}
 		
 		/// <summary>

@@ -23,7 +23,7 @@ public class TouchOrbit : CameraController {
         // The touch area starts to the right of the StickView camera's viewport when that object
         // exists. This keeps stick input from orbiting the camera.
         GameObject stickView = GameObject.Find ("StickView");
-        float areaLeftMargin, areaRightMargin;
+        float areaLeftMargin, areaBottomMargin;
         if (stickView) {
             Camera stickViewCamera = stickView.GetComponent<Camera> ();
             areaLeftMargin = stickViewCamera.pixelRect.x + stickViewCamera.pixelRect.width;
@@ -31,12 +31,12 @@ public class TouchOrbit : CameraController {
             areaLeftMargin = Screen.width * leftMargin;
         }
          
-        // Despite its name, this value is the bottom edge of the touch area. For example, on a
-        // 1000 px tall screen with bottomMargin 0.2 it is 200 px.
-        areaRightMargin = Screen.height * bottomMargin;
+        // The bottom edge of the touch area. For example, on a 1000 px tall screen with
+        // bottomMargin 0.2 it is 200 px.
+        areaBottomMargin = Screen.height * bottomMargin;
         float areaWidth = Screen.width * (1-rightMargin) - areaLeftMargin;
-        float areaHeight = Screen.height * (1-topMargin) - areaRightMargin;
-        touchArea = new Rect (areaLeftMargin, areaRightMargin, areaWidth, areaHeight);
+        float areaHeight = Screen.height * (1-topMargin) - areaBottomMargin;
+        touchArea = new Rect (areaLeftMargin, areaBottomMargin, areaWidth, areaHeight);
     }
 
     public override Vector3 GetTargetPosition() {

@@ -17,7 +17,7 @@ public class TurbineEngine : Engine
 	/// <summary>
 	/// Paths hang off ENGINEUNIT, which the base constructor has already filled.
 	/// </summary>
-	public TurbineEngine(int n) : base(n)
+	public TurbineEngine(int engineNumber) : base(engineNumber)
 	{
 		N1_PROP = ENGINEUNIT + "/n1";
 		N2_PROP = ENGINEUNIT + "/n2";

@@ -44,7 +44,7 @@ public class TurboPropEngine : Engine
 	/// <summary>
 	/// Every path is under this engine's unit. Engine 0 reads "propulsion/engine[0]/n1".
 	/// </summary>
-	public TurboPropEngine(int n) : base(n)
+	public TurboPropEngine(int engineNumber) : base(engineNumber)
 	{
 		ENGINE_RPM = ENGINEUNIT + "/engine-rpm";
 		ADVANCE_RATIO = ENGINEUNIT + "/advance-ratio";

@@ -261,9 +261,9 @@ public class ZoneLoader : MonoBehaviour
 		// is rebuilt.
 		obbPath = GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath());
 		
-		foreach(Zone asd in loadedZones)
+		foreach(Zone zone in loadedZones)
 		{
-			asd.m_ZoneBundle.Unload(true);
+			zone.m_ZoneBundle.Unload(true);
 		}				
 		loadedZones.Clear();
 		ms_Singleton = this;
@@ -391,15 +391,15 @@ public class ZoneLoader : MonoBehaviour
 			return;
 			}	
 		
-		foreach( Zone l in loadedZones){
+		foreach( Zone zone in loadedZones){
 		
-		   if (l.m_Loaded)
+		   if (zone.m_Loaded)
 		    {
-		       float d = GetSqrDistance(m_PlayerPosition,l.currentX,l.currentY);
+		       float d = GetSqrDistance(m_PlayerPosition,zone.currentX,zone.currentY);
 		
 			   if (d > m_UnloadDistance * m_UnloadDistance)
 				 {
-					StartCoroutine(UnloadZone(l.currentX, l.currentY));
+					StartCoroutine(UnloadZone(zone.currentX, zone.currentY));
 					// Returns at once, so only one unload starts per frame. The set is no longer
 					// being enumerated when the coroutine removes from it.
 					return;
