@@ -29,10 +29,7 @@ public class Attitude : SimSystem {
 		
 	}
 
-	/// <summary>
-	/// This is 180/π, stored at float precision.
-	/// </summary>
-	static double RADTODEG = 57.295776367187500;
+	static double RADTODEG = Mathf.Rad2Deg;
 	
 	public override void UpdateOutputs () {
 		_phiRad = GetFloat(PHI_RAD);

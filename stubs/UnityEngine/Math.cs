@@ -7,6 +7,7 @@ using System.Globalization;
 namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = 3.14159274f;
+		public const float Rad2Deg = 180f / PI;
 
 		public static float Lerp(float a, float b, float t) {
 			return a + (b - a) * Clamp(t, 0f, 1f);
