@@ -79,8 +79,7 @@ public class MotionSensorSteerController :SteerController {
 	
 	private Vector3 FixAccelaration(Vector3 acc)
 	{
-		Vector3 fixedAcceleration = calibrationMatrix.MultiplyVector(acc);
-		return fixedAcceleration;
+		return calibrationMatrix.MultiplyVector(acc);
 	}
 
 	IEnumerator waitAndHide(GameObject target,float t)

@@ -445,9 +445,7 @@ public class ZoneLoader : MonoBehaviour
 		if (cx < 0) cx += m_ZoneCount;
 		if (cy < 0) cy += m_ZoneCount;
 		
-		Zone	zone = m_Zones[cx, cy];
-		
-		return zone;
+		return m_Zones[cx, cy];
 	}
 	
 	/// <summary>
